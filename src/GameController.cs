@@ -150,10 +150,9 @@ public class GameController : MonoBehaviour
 
     private void setWuerfelCountSpeed()
     {
-        // aktuelleKarteIndex/6 is integer division, so the speed factor stays 1 for indices 0-5
-        // and only becomes 2 from index 6; with baseCountSpeed 4 every board below index 6 counts
-        // at 4.
-        float CountSpeed = baseCountSpeed * (1 + aktuelleKarteIndex/6);
+        // The die counts faster on later boards: with baseCountSpeed 4, board 0 counts at 4 and
+        // board 5 at about 7.3.
+        float CountSpeed = baseCountSpeed * (1 + aktuelleKarteIndex/6f);
         handscript1.countSpeed = CountSpeed;
         handscript2.countSpeed = CountSpeed;
 
@@ -622,9 +621,8 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                // The last entry of daemonen is never switched on here, because the index must
-                // stay below Length - 1.
-                if (daemonen.Length > daemonenIndex+1)
+                // Each summoning shows the next demon, up to the last entry of daemonen.
+                if (daemonen.Length > daemonenIndex)
                 {
                     daemonen[daemonenIndex].SetActive(true);
                 }

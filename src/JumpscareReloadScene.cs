@@ -11,6 +11,7 @@ public class JumpscareReloadScene : MonoBehaviour
 
     private void Awake()
     {
+        StartCoroutine(resetCor());
     }
     /// <summary>
     /// Same reset as reloadMap but after a delay; with no gameController the whole scene is

@@ -62,8 +62,9 @@ public class NussknackerCountingScript : MonoBehaviour
             counter1 = Random.Range(min, max + 1);
             counter2 = Random.Range(min, max + 1);
 
-            // Erneutes Würfeln, falls Bedingungen nicht erfüllt sind
-            while (leftOverSum - (counter1 + counter2) < 2 || leftOverSum - (counter1 + counter2) > 12)
+            // Erneutes Würfeln, falls Bedingungen nicht erfüllt sind: the rolls still to come
+            // (two after the first, one after the second) must be able to use up the rest.
+            while (leftOverSum - (counter1 + counter2) < 2 * (2 - matchCount) || leftOverSum - (counter1 + counter2) > 12 * (2 - matchCount))
             {
                 counter1 = Random.Range(min, max + 1);
                 counter2 = Random.Range(min, max + 1);
@@ -103,8 +104,8 @@ public class NussknackerCountingScript : MonoBehaviour
                 setCounter();
                 int sum=counter1+counter2;
                 Debug.Log("Runde: "+c+"-"+i+"   Counter 1: "+counter1 +"   Counter2: "+counter2+"   Sum: "+sum);
-                c=c+1;
         }
+                c=c+1;
             }
             yield return new WaitForSeconds(4);
     }

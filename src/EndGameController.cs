@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EndGameController : MonoBehaviour
+{
+    public bool isDoubleRollActive; // wird vom Stern gesetzt
+}
