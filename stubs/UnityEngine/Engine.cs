@@ -117,6 +117,7 @@ namespace UnityEngine
         {
             go.destroyed = true;
             objects.Remove(go);
+            foreach (Component c in go.components) c.destroyed = true;
             components.RemoveAll(c => c.gameObject == go);
             foreach (Transform child in go.transform.children) Forget(child.gameObject);
         }
@@ -180,7 +181,6 @@ namespace UnityEngine
         public static int GetInt(string key) => ints.TryGetValue(key, out int value) ? value : 0;
         public static bool HasKey(string key) => ints.ContainsKey(key);
         public static void Save() { }
-        public static void DeleteAll() => ints.Clear();
     }
 
     public enum CursorLockMode { None, Locked, Confined }

@@ -24,6 +24,13 @@ namespace UnityEngine
             return clone;
         }
 
+        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
+        {
+            foreach (Component c in Engine.components)
+                if (c is T found && (includeInactive || c.gameObject.activeInHierarchy)) return found;
+            return null;
+        }
+
         // Destroyed at the end of the frame.
         public static void Destroy(Object obj) => Engine.toDestroy.Add(obj);
 
