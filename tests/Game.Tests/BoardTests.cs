@@ -123,11 +123,7 @@ public class BoardTests
     public void Nutcracker_RollsWalksAndCatchesThePlayer_ThenTheBoardResetsAndPlayGoesOn()
     {
         GameController gc = Play.StartBoard();
-        Play.WakeNutcracker(gc);
-        NussknackerCountingScript counting = gc.nussknackerCountingScript;
-        Play.Until(() => counting.isCounting);
-        Play.Until(() => !counting.isCounting);
-        int zug = counting.getCurrentZug();
+        int zug = Play.WakeNutcracker(gc);
         gc.PlayerPos = zug;
 
         Play.Until(() => gc.nutcracker.position.Equals(gc.spielFelder[zug].position));

@@ -63,8 +63,8 @@ static class Play
     }
 
     // Two turns on the first board, to fields 1 and 3; the event card is drawn, a key burns it and
-    // the big nutcracker appears.
-    public static void WakeNutcracker(GameController gc)
+    // the big nutcracker appears. Returns the nutcracker's first roll, once it is counted.
+    public static int WakeNutcracker(GameController gc)
     {
         Roll(gc.handscript1, 1);
         Roll(gc.handscript1, 2);
@@ -72,5 +72,8 @@ static class Play
         Engine.Run(1.5f);
         Engine.Press(KeyCode.Space);
         Until(() => gc.spielKartenScripts[0].isBurned);
+        Until(() => gc.nussknackerCountingScript.isCounting);
+        Until(() => !gc.nussknackerCountingScript.isCounting);
+        return gc.nussknackerCountingScript.getCurrentZug();
     }
 }

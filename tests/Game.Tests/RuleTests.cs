@@ -90,11 +90,7 @@ public class RuleTests
     public void Nutcracker_PassingShortOfThePlayer_DoesNotCatchHim()
     {
         GameController gc = Play.StartBoard();
-        Play.WakeNutcracker(gc);
-        NussknackerCountingScript counting = gc.nussknackerCountingScript;
-        Play.Until(() => counting.isCounting);
-        Play.Until(() => !counting.isCounting);
-        int zug = counting.getCurrentZug();
+        int zug = Play.WakeNutcracker(gc);
         gc.PlayerPos = zug + 1;
 
         Play.Until(() => gc.handscript1.isCounting);
