@@ -412,7 +412,10 @@ public class GameController : MonoBehaviour
             //schroomer off
 
 
-            setSchroomOff();
+            if (handscript1.isSchroomed || handscript2.isSchroomed)
+            {
+                setSchroomOff();
+            }
             if(isOnShrooms)
             {
                 yield return setSchroomOn();
@@ -1105,7 +1108,10 @@ public class GameController : MonoBehaviour
         //dich erwischt
 
         isOnShrooms = false;
-        setSchroomOff();
+        if (handscript1.isSchroomed || handscript2.isSchroomed)
+        {
+            setSchroomOff();
+        }
 
 
         camController.setMode(0);

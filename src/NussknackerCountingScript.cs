@@ -240,13 +240,13 @@ public class NussknackerCountingScript : MonoBehaviour
                 counter1 += randomDirection;
 
                 // Begrenzen des Zählers auf den gültigen Bereich mit Reset
-                if (counter1 > wuerfelMax + 1)
+                if (counter1 > wuerfelMax)
                 {
                     counter1 = wuerfelMin; // Reset auf Minimum
                 }
                 else if (counter1 < wuerfelMin)
                 {
-                    counter1 = wuerfelMax + 1; // Reset auf Maximum
+                    counter1 = wuerfelMax; // Reset auf Maximum
                 }
 
                 text.text = counter1.ToString(); // Aktualisiere den Text von Auge 1
@@ -256,13 +256,13 @@ public class NussknackerCountingScript : MonoBehaviour
                 counter2 += randomDirection;
 
                 // Begrenzen des Zählers auf den gültigen Bereich mit Reset
-                if (counter2 > wuerfelMax + 1)
+                if (counter2 > wuerfelMax)
                 {
                     counter2 = wuerfelMin; // Reset auf Minimum
                 }
                 else if (counter2 < wuerfelMin)
                 {
-                    counter2 = wuerfelMax + 1; // Reset auf Maximum
+                    counter2 = wuerfelMax; // Reset auf Maximum
                 }
 
                 text.text = counter2.ToString(); // Aktualisiere den Text von Auge 2

@@ -124,6 +124,10 @@ public class BoardTests
     {
         GameController gc = Play.StartBoard();
         int zug = Play.WakeNutcracker(gc);
+        // The eyes count through the die values and wrap, they never show wuerfelMax + 1.
+        string[] eyes = Engine.Lines.SkipWhile(l => !l.EndsWith("BigNutCrackerAnim2")).Where(l => l.StartsWith("[text] Auge")).ToArray();
+        Assert.NotEmpty(eyes);
+        Assert.All(eyes, l => Assert.InRange(int.Parse(l.Substring(l.LastIndexOf(' ') + 1)), 1, gc.nussknackerCountingScript.wuerfelMax));
         gc.PlayerPos = zug;
 
         Play.Until(() => gc.nutcracker.position.Equals(gc.spielFelder[zug].position));
