@@ -141,6 +141,8 @@ public class GameController : MonoBehaviour
 
     public void setSchroomOff()
     {
+        // Only ends a shroom effect that is on, so the end sound is not heard on every turn.
+        if (!handscript1.isSchroomed && !handscript2.isSchroomed) return;
         this.GetComponent<AudioSource>().PlayOneShot(shroomEndSound);
         schroomFilter.setSchroomOff();
         handscript1.isSchroomed = false;
@@ -412,10 +414,7 @@ public class GameController : MonoBehaviour
             //schroomer off
 
 
-            if (handscript1.isSchroomed || handscript2.isSchroomed)
-            {
-                setSchroomOff();
-            }
+            setSchroomOff();
             if(isOnShrooms)
             {
                 yield return setSchroomOn();
@@ -1108,10 +1107,7 @@ public class GameController : MonoBehaviour
         //dich erwischt
 
         isOnShrooms = false;
-        if (handscript1.isSchroomed || handscript2.isSchroomed)
-        {
-            setSchroomOff();
-        }
+        setSchroomOff();
 
 
         camController.setMode(0);
